@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LetterScript : MonoBehaviour
+{
+    public string letter;
+    public float value;
+    public bool isVowel;
+}
