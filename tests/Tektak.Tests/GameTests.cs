@@ -30,9 +30,10 @@ public class GameTests
     {
         while (true)
         {
+            var board = Board();
             foreach (var word in words)
             {
-                var left = Board().ToList();
+                var left = board.ToList();
                 var used = word.Select(c => left.FirstOrDefault(t => t.letter == c.ToString())).TakeWhile(t => t != null && left.Remove(t)).ToList();
                 if (used.Count == word.Length && score(used.Sum(t => t.value)))
                 {
