@@ -29,10 +29,10 @@ public class EnemyScript : MonoBehaviour
 
     private void Update()
     {
-        RefreshHealtBar();
+        RefreshHealthBar();
     }
 
-    private void RefreshHealtBar()
+    private void RefreshHealthBar()
     {
         healthBar.value = (float)curHp / maxHp;
         healthText.text = curHp + " / " + maxHp;

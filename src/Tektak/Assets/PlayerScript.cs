@@ -43,7 +43,7 @@ public class PlayerScript : MonoBehaviour
 
     private void Update()
     {
-        RefreshHealtBar();
+        RefreshHealthBar();
     }
 
     private void Die()
@@ -100,7 +100,7 @@ public class PlayerScript : MonoBehaviour
         }
     }
 
-    private void RefreshHealtBar()
+    private void RefreshHealthBar()
     {
         healthBar.value = (float)curHp / maxHp;
         healthText.text = curHp + " / " + maxHp;
