@@ -34,7 +34,7 @@ public class EnemyScript : MonoBehaviour
 
     private void RefreshHealthBar()
     {
-        healthBar.value = (float)curHp / maxHp;
+        healthBar.value = curHp / maxHp;
         healthText.text = curHp + " / " + maxHp;
     }
 

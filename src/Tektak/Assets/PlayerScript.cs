@@ -102,7 +102,7 @@ public class PlayerScript : MonoBehaviour
 
     private void RefreshHealthBar()
     {
-        healthBar.value = (float)curHp / maxHp;
+        healthBar.value = curHp / maxHp;
         healthText.text = curHp + " / " + maxHp;
     }
 
