@@ -150,15 +150,13 @@ public class LetterGenerator : MonoBehaviour
         {
             audioManager.tileWordFx.Play();
             player.canAttack = true;
-            var colors = attackButton.GetComponent<Image>();
-            colors.color = Color.Lerp(Color.red, Color.white, 0.2f);
+            attackButton.GetComponent<Image>().color = Color.Lerp(Color.red, Color.white, 0.2f);
         }
         else
         {
             audioManager.tileNoWordFX.Play();
             player.canAttack = false;
-            var colors = attackButton.GetComponent<Image>();
-            colors.color = Color.gray;
+            attackButton.GetComponent<Image>().color = Color.gray;
         }
     }
 

@@ -74,29 +74,23 @@ public class PlayerScript : MonoBehaviour
         if (magic >= 100)
         {
             canHeal = true;
-            var colors = healButton.GetComponent<Image>();
-            colors.color = Color.Lerp(Color.green, Color.gray, 0.4f);
+            healButton.GetComponent<Image>().color = Color.Lerp(Color.green, Color.gray, 0.4f);
             canScramble = true;
-            var colors2 = scrambleButton.GetComponent<Image>();
-            colors2.color = Color.Lerp(Color.yellow, Color.red, 0.3f);
+            scrambleButton.GetComponent<Image>().color = Color.Lerp(Color.yellow, Color.red, 0.3f);
         }
         else if (magic >= 20)
         {
             canHeal = false;
-            var colors = healButton.GetComponent<Image>();
-            colors.color = Color.gray;
+            healButton.GetComponent<Image>().color = Color.gray;
             canScramble = true;
-            var colors2 = scrambleButton.GetComponent<Image>();
-            colors2.color = Color.Lerp(Color.yellow, Color.red, 0.3f);
+            scrambleButton.GetComponent<Image>().color = Color.Lerp(Color.yellow, Color.red, 0.3f);
         }
         else
         {
             canHeal = false;
-            var colors1 = healButton.GetComponent<Image>();
-            colors1.color = Color.gray;
+            healButton.GetComponent<Image>().color = Color.gray;
             canScramble = false;
-            var colors2 = scrambleButton.GetComponent<Image>();
-            colors2.color = Color.gray;
+            scrambleButton.GetComponent<Image>().color = Color.gray;
         }
     }
 
