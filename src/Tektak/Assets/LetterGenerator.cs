@@ -42,8 +42,8 @@ public class LetterGenerator : MonoBehaviour
     {
         if (Input.GetMouseButtonUp(0))
         {
-            var pos = Camera.main.ScreenPointToRay(Input.mousePosition);
-            RaycastHit2D hit = Physics2D.GetRayIntersection(pos, 1000f);
+            var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            RaycastHit2D hit = Physics2D.GetRayIntersection(ray, 1000f);
             if (hit)
             {
                 if (hit.collider.gameObject.transform.position.y < 4)
