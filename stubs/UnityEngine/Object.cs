@@ -77,7 +77,6 @@ public class GameObject : Object
 
     public Transform transform { get; } = new Transform();
     public bool activeSelf { get; private set; } = true;
-    public GameObject gameObject => this;
     internal bool live => activeSelf && PlayerLoop.objects.Contains(this);
 
     public static GameObject Prefab(string name)

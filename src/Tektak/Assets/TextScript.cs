@@ -14,9 +14,9 @@ public class TextScript : MonoBehaviour
 
     private IEnumerator ShowCostText()
     {
-        costText.gameObject.SetActive(true);
+        costText.SetActive(true);
         yield return new WaitForSeconds(1f);
-        costText.gameObject.SetActive(false);
+        costText.SetActive(false);
         yield return 0;
     }
 }
